@@ -30,9 +30,7 @@ public class FireObject : MonoBehaviour
 			float randomTime = UnityEngine.Random.Range(minTime,maxTime);
 			float randomScaleX = UnityEngine.Random.Range(minScale,maxScale);
 			float randomScaleY = UnityEngine.Random.Range(minScale,maxScale);
-			// The Y scale is set from randomScaleX, so the flicker stays uniform and randomScaleY
-			// goes unused.
-			Vector3 firstScale = new Vector3 (randomScaleX,randomScaleX,0);
+			Vector3 firstScale = new Vector3 (randomScaleX,randomScaleY,0);
 			//第一のスケールから左記のスケールへ到達する
 			TweenScale.Begin(gameObject,randomTime,firstScale);
 			yield return new WaitForSeconds(randomTime);

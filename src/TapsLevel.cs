@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TapsLevel
+{
+	public int level;
+}

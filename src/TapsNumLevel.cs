@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TapsNumLevel
+{
+	public int level;
+}
