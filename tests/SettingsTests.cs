@@ -5,11 +5,16 @@ using Xunit;
 // The engine stand-in is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class SettingsTests
+public class SettingsTests : System.IDisposable
 {
 	public SettingsTests()
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Application.persistentDataPath, true);
 	}
 
 	static ConfigManager PlaceConfig()
