@@ -172,6 +172,7 @@ public class ConfigManager : MonoBehaviour
 			AndroidJavaObject jc = null;
 			jc = new AndroidJavaObject("com.plugin.pluginnotification.PluginNotification");
 			jc.CallStatic("cancelNotification");
+			jc.Dispose();
 		}
 		else {	
 			data.notification = true;

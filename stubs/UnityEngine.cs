@@ -414,9 +414,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// No Android here: a static call only prints which one it was.
+	/// No Android here: a static call only prints which one it was, and there is no Java object to release.
 	/// </summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		string className;
 
@@ -428,6 +428,10 @@ namespace UnityEngine
 		public void CallStatic(string methodName, params object[] args)
 		{
 			Console.WriteLine(className + "." + methodName);
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 
