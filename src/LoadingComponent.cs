@@ -34,7 +34,7 @@ public class LoadingComponent : MonoBehaviour
 
         background.SetActive(true);
 
-		Action<bool> ym = delegate (bool success)
+		Action<bool> onSignIn = delegate (bool success)
 		{
 			if(success)
 			{
@@ -46,7 +46,7 @@ public class LoadingComponent : MonoBehaviour
 			}
 		};
 
-		UnityEngine.Social.localUser.Authenticate(ym);
+		UnityEngine.Social.localUser.Authenticate(onSignIn);
 
 		StartCoroutine(LoadCoroutine(levelToLoad));
     }
