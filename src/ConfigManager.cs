@@ -169,8 +169,7 @@ public class ConfigManager : MonoBehaviour
 		if(go.activeSelf) {
 			data.notification = false;
 			go.SetActive( false );
-			AndroidJavaObject jc = null;
-			jc = new AndroidJavaObject("com.plugin.pluginnotification.PluginNotification");
+			AndroidJavaObject jc = new AndroidJavaObject("com.plugin.pluginnotification.PluginNotification");
 			jc.CallStatic("cancelNotification");
 			jc.Dispose();
 		}

@@ -17,8 +17,7 @@ public class LoadingComponent : MonoBehaviour
     {
         // Limiting input to a single touch here applies to every scene that follows.
         Input.multiTouchEnabled = false;
-        AndroidJavaObject jc = null;
-        jc = new AndroidJavaObject("com.plugin.pluginnotification.PluginNotification");
+        AndroidJavaObject jc = new AndroidJavaObject("com.plugin.pluginnotification.PluginNotification");
         // Clears any pending local notification when the app starts.
         jc.CallStatic("cancelNotification");
 
