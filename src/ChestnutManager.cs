@@ -50,7 +50,6 @@ public class ChestnutManager : MonoBehaviour {
 		x = Random.Range(-border.x, border.x);
 		y = Random.Range(-border.y, border.y);
 		z = Random.Range(-border.z, border.z);
-        Vector3 currentPos = this.transform.position;
-        return new Vector3(currentPos.x + x, this.transform.position.y + y, this.transform.position.z + z);
+        return new Vector3(this.transform.position.x + x, this.transform.position.y + y, this.transform.position.z + z);
 	}
 }
