@@ -13,7 +13,7 @@ public class FireObject : MonoBehaviour
 	Coroutine tweenCoroutine;
 	void Awake()
 	{
-		// The listener is never removed in the code shown, so a destroyed fire would stay
+		// The listener is never removed, so a destroyed fire would stay
 		// registered with Messenger.
 		Messenger.AddListener("OnFry", Fry);
 	}
